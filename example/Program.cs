@@ -2,14 +2,12 @@
 using System;
 using System.Windows.Forms;
 using GTA;
-using GTA.Math;
 
 class Program
 {
     static void Main()
     {
-        Vehicle car = World.CreateVehicle(VehicleHash.Marshall, new Vector3(), 0);
-        Game.Player.Character.Task.WarpIntoVehicle(car, VehicleSeat.Driver);
+        Vehicle car = Game.Player.Character.CurrentVehicle = new Vehicle();
         CarHop mod = new CarHop();
         string line;
         while ((line = Console.ReadLine()) != null)

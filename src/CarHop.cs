@@ -61,7 +61,7 @@ public class CarHop : Script
         
         // Fires once per release, not on every tick the button is held, so one press gives one
         // hop.
-        if (Game.IsControlJustReleased(2, hopCtrlr))
+        if (Game.CurrentInputMode == InputMode.GamePad && Game.IsControlJustReleased(2, hopCtrlr))
         {
            hop(true);
         }

@@ -54,17 +54,18 @@ namespace GTA
     public enum VehicleColor { }
     public enum VehicleNeonLight { Left, Right, Front, Back }
     public enum VehicleSeat { Driver }
+    public enum InputMode { MouseAndKeyboard, GamePad }
 
     public abstract class Script
     {
         public event EventHandler Tick;
         public event KeyEventHandler KeyUp, KeyDown;
 
-        public void RaiseTick(Control? released = null)
+        public void RaiseTick(Control? released = null, InputMode mode = InputMode.GamePad)
         {
             Game.Released = released;
+            Game.CurrentInputMode = mode;
             Tick?.Invoke(this, EventArgs.Empty);
-            Game.Released = null;
         }
 
         public void RaiseKeyUp(Keys keys)
@@ -77,6 +78,7 @@ namespace GTA
     {
         public static Player Player = new Player();
         internal static Control? Released;
+        public static InputMode CurrentInputMode;
 
         public static bool IsControlJustReleased(int group, Control control)
         {
@@ -101,17 +103,12 @@ namespace GTA
         public float Heading;
         public Vehicle CurrentVehicle;
 
-        public Tasks Task { get { return new Tasks { ped = this }; } }
+        public Tasks Task = new Tasks();
     }
 
     public class Tasks
     {
-        internal Ped ped;
-
-        public void WarpIntoVehicle(Vehicle vehicle, VehicleSeat seat)
-        {
-            ped.CurrentVehicle = vehicle;
-        }
+        public void WarpIntoVehicle(Vehicle vehicle, VehicleSeat seat) { }
     }
 
     public class Vehicle : Entity
@@ -139,7 +136,7 @@ namespace GTA
 
         public static Vehicle CreateVehicle(VehicleHash model, Vector3 position, float heading)
         {
-            return new Vehicle { Position = position };
+            return new Vehicle();
         }
     }
 

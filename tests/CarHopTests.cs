@@ -54,6 +54,7 @@ public class CarHopTests
         car.UpVector = new Vector3(1, 0, 0);
         mod.RaiseKeyUp(Keys.Alt | Keys.D1);
         mod.RaiseKeyUp(Keys.E);
+        mod.RaiseTick(GTA.Control.VehicleHorn, InputMode.MouseAndKeyboard);
         Assert.Equal(new Vector3(9, 1.5f, 1), car.Velocity);
     }
 
@@ -73,7 +74,6 @@ public class CarHopTests
     {
         CarHop mod = Start();
         Game.Player.Character.CurrentVehicle = null;
-        car.IsInAir = true;
         mod.RaiseKeyUp(Keys.Alt | Keys.D1);
         mod.RaiseKeyUp(Keys.E);
         mod.RaiseTick(GTA.Control.VehicleHorn);
