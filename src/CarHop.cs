@@ -148,30 +148,30 @@ public class CarHop : Script
 
     private void spawnVehicle()
     {
-        Vehicle barf = World.CreateVehicle(VehicleHash.Marshall, Game.Player.Character.Position + Game.Player.Character.ForwardVector * 3, Game.Player.Character.Heading);
+        Vehicle car = World.CreateVehicle(VehicleHash.Marshall, Game.Player.Character.Position + Game.Player.Character.ForwardVector * 3, Game.Player.Character.Heading);
 
-        barf.PrimaryColor = (VehicleColor)131;
-        barf.SecondaryColor = (VehicleColor)138;
-        barf.PearlescentColor = (VehicleColor) 19;
-        barf.SetNeonLightsOn(VehicleNeonLight.Back, true);
-        barf.SetNeonLightsOn(VehicleNeonLight.Right, true);
-        barf.SetNeonLightsOn(VehicleNeonLight.Front, true);
-        barf.SetNeonLightsOn(VehicleNeonLight.Left, true);
-        barf.NeonLightsColor = Color.DarkOrange;
+        car.PrimaryColor = (VehicleColor)131;
+        car.SecondaryColor = (VehicleColor)138;
+        car.PearlescentColor = (VehicleColor) 19;
+        car.SetNeonLightsOn(VehicleNeonLight.Back, true);
+        car.SetNeonLightsOn(VehicleNeonLight.Right, true);
+        car.SetNeonLightsOn(VehicleNeonLight.Front, true);
+        car.SetNeonLightsOn(VehicleNeonLight.Left, true);
+        car.NeonLightsColor = Color.DarkOrange;
 
-        barf.CanTiresBurst = true;       
-        barf.EngineRunning = true;
-        barf.IsDriveable = true;
-        barf.IsStolen = false;
-        barf.BodyHealth = barf.MaxHealth;
-        barf.EngineHealth = barf.MaxHealth;
+        car.CanTiresBurst = true;       
+        car.EngineRunning = true;
+        car.IsDriveable = true;
+        car.IsStolen = false;
+        car.BodyHealth = car.MaxHealth;
+        car.EngineHealth = car.MaxHealth;
 
-        barf.IsInvincible = false;
-        barf.PlaceOnGround();
-        barf.NumberPlate = "HOPPY";
-        barf.Repair();
+        car.IsInvincible = false;
+        car.PlaceOnGround();
+        car.NumberPlate = "HOPPY";
+        car.Repair();
 
-        Game.Player.Character.Task.WarpIntoVehicle(barf, VehicleSeat.Driver);
+        Game.Player.Character.Task.WarpIntoVehicle(car, VehicleSeat.Driver);
 
     }
 
